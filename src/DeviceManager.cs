@@ -7,6 +7,7 @@ using System.Drawing;
 
 using Microsoft.NetMicroFramework.Tools.MFDeployTool.Engine;
 using Microsoft.SPOT.Debugger;
+using TransportType = Microsoft.NetMicroFramework.Tools.MFDeployTool.Engine.TransportType;
 
 namespace FEZConfig
 {

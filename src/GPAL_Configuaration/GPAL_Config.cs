@@ -138,8 +138,8 @@ namespace FEZConfig.GPAL_Configuaration
                 // Also constant on every save. The write direction sets these; the load direction
                 // never reads them.
                 m_cfg_oshw.lcd.Magic = 0xDEADBEEF;
-                m_cfg_oshw.lcd.reserved = (uint)0x9;
-                m_cfg_oshw.lcd.reserved2 = (uint)0x15;
+                m_cfg_oshw.lcd.reserved = (byte)0x9;
+                m_cfg_oshw.lcd.reserved2 = (byte)0x15;
             }
 
         }

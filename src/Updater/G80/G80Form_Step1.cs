@@ -1,9 +1,8 @@
 using System;
 using System.Windows.Forms;
-using FEZConfig.G80_configs;
 using System.Windows.Forms.VisualStyles;
 using System.Drawing;
-using DeviceManager;
+using static FEZConfig.DeviceManager;
 using System.Linq;
 using Microsoft.Win32;
 namespace FEZConfig.Updater.G80
@@ -46,11 +45,11 @@ namespace FEZConfig.Updater.G80
             {
                 // Falls back to the v4.3 SDK only when either path is missing.
                 if ((G80_updater.s_FirmwarePath_full == null || G80_updater.s_FirmwarePath_full.Length <= 0) ||
-                    (G80_updater.s_TinyBooterFiles_full == null || G80_updater.s_TinyBooterFiles_full.Length <= 0))
+                    (G80_updater.s_TinyBooterFile_full == null || G80_updater.s_TinyBooterFile_full.Length <= 0))
                 {
                     G80_updater.Init_RENVABEX_SDK_Path("v4.3");
                 }
-                if (G80_updater.s_TinyBooterFiles_full != null && G80_updater.s_TinyBooterFiles_full.Length > 0)
+                if (G80_updater.s_TinyBooterFile_full != null && G80_updater.s_TinyBooterFile_full.Length > 0)
                 {
                     G80_updater.listViewTinyBooterFiles = listViewFiles;
                     new System.Threading.Thread(G80_updater.AddTinyBooterFilesToListView).Start();

@@ -126,8 +126,8 @@ namespace FEZConfig.Updater.Other
             int _count = 10;
             while (_count > 0)
             {
-                tinyconfiguaration._connectionform.RefreshDeviceNameInList(false);
-                if (tinyconfiguaration._connectionform.GetBaseDeviceName() != null && tinyconfiguaration._connectionform.GetBaseDeviceName().Length != 0)
+                tinyconfiguaration._connectionForm.RefreshDeviceNameInList(false);
+                if (tinyconfiguaration._connectionForm.GetBaseDeviceName() != null && tinyconfiguaration._connectionForm.GetBaseDeviceName().Length != 0)
                 {
                     break;
                 }

@@ -29,7 +29,7 @@ namespace FEZConfig.Updater.SpiderII
             // once and then kept.
             if (spiderII_updater == null)
             {
-                spiderII_updater = new Updater(DeviceManager.RENVABEX_Device.SPIDER, tinyconfiguaration);
+                spiderII_updater = new Updater(DeviceManager.RENVABEX_Device.SpiderII, tinyconfiguaration);
                 spiderII_updater.isNeedUpdateTinyBooter = true;
             }
 

@@ -1,0 +1,15 @@
+using Microsoft.NetMicroFramework.Tools.MFDeployTool.Engine;
+
+namespace FEZConfig.SSL_Configuaration1
+{
+    public class RENVABEX_MFSslKeyConfig
+    {
+        public RENVABEX_MFSslKeyConfig(MFDevice device)
+        {
+        }
+
+        public void Save()
+        {
+        }
+    }
+}
