@@ -29,6 +29,10 @@ namespace FEZConfig.Tests
         private static void StartUiThread()
         {
             if (marshal != null) return;
+            // The stand-in SDK is registered once, as the README's command does.
+            var register = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "stubs/sdk/register.cs") { WorkingDirectory = Root, UseShellExecute = false, RedirectStandardOutput = true });
+            register.StandardOutput.ReadToEnd();
+            register.WaitForExit();
             var ready = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
