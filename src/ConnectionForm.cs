@@ -1145,7 +1145,7 @@ namespace FEZConfig
                             if (tinyconfiguaration._deviceManager.current_cb_debug_port == 0 && tinyconfiguaration._connectionForm.GetBaseDevice() != DeviceManager.RENVABEX_Device.G30 && tinyconfiguaration._connectionForm.GetBaseDevice() != DeviceManager.RENVABEX_Device.G80)
                             {
 
-                                DisconnectCurrentDevice();
+                                DisconnectCurrentDevice(true);
                                 if (str_fw_current != null && str_fw_current.Length > 0)
                                 {
                                     this.Cursor = Cursors.WaitCursor;
