@@ -68,6 +68,7 @@ namespace FEZConfig
         private ToolStripMenuItem advancedMenu;
         private StatusStrip statusStrip;
         private Panel navigation;
+        private Form activatedPage;
 
         public TinyConfiguaration()
         {
@@ -116,7 +117,18 @@ namespace FEZConfig
                 page.FormBorderStyle = FormBorderStyle.None;
                 page.StartPosition = FormStartPosition.Manual;
                 page.Location = new Point(180, 0);
+                page.Activated += (s, e) => activatedPage = (Form)s;
             }
+            // Mono raises a page's Activated from Activate() only when moving the focus has not
+            // already made the page the window's active control; the pages depend on it, so it
+            // is raised here when Mono left it out.
+            this.MdiChildActivate += (s, e) =>
+            {
+                if (this.ActiveMdiChild != null && this.ActiveMdiChild != activatedPage)
+                {
+                    typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this.ActiveMdiChild, new object[] { EventArgs.Empty });
+                }
+            };
             this.Load += (s, e) =>
             {
                 // Every page is shown once, stacked, so that Activate brings any of them to the front.

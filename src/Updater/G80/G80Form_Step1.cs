@@ -74,7 +74,7 @@ namespace FEZConfig.Updater.G80
             if (registryKey == null) return;
 
             //versions
-            FirmwareVersionCmb.Items.AddRange(registryKey.GetSubKeyNames().Where(i => i.Contains("NETMF v")).Select(i => i.Substring(6, 4)).OrderByDescending(i => i).ToArray());
+            FirmwareVersionCmb.Items.AddRange(registryKey.GetSubKeyNames().Where(i => i.ToUpper().Contains("NETMF V")).Select(i => i.Substring(6, 4)).OrderByDescending(i => i).ToArray());
             FirmwareVersionCmb.SelectedIndex = 0;
             // The designer handler was attached first, so it runs first and resets a "4.2" pick to
             // index 0 before this handler reads SelectedItem. Attaching after the initial

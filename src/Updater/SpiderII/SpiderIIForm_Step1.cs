@@ -72,7 +72,7 @@ namespace FEZConfig.Updater.SpiderII
             // Each matching subkey name is cut to four characters from index 6: "NETMF v4.3" gives
             // "v4.3". An ordinal descending sort puts "v4.3" before "v4.2".
             var firmwares = OurKey.GetSubKeyNames()
-                .Where(i => i.Contains("NETMF v"))
+                .Where(i => i.ToUpper().Contains("NETMF V"))
                 .Select(i => i.Substring(6, 4))
                 .OrderByDescending(i => i)
                 .ToArray();

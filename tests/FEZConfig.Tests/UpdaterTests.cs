@@ -1,0 +1,87 @@
+using System.IO;
+using System.Windows.Forms;
+using FEZConfig.Updater;
+using Xunit;
+
+namespace FEZConfig.Tests
+{
+    public class UpdaterTests
+    {
+        private static void StartWizard(App app, string board, string item)
+        {
+            app.Select(board);
+            app.Ui(() => app.Main.ShowPage(TinyConfiguaration.FORM.FORM_UPDATE_FIRMWARE));
+            app.Ui(() => { var list = App.Field<ListBox>(app.Main._updatefirmwareForm, "lb_devices"); list.SelectedIndex = list.Items.IndexOf(item); });
+            app.Click(app.Main._updatefirmwareForm, "bt_next_Click");
+        }
+
+        private static bool Shows(App app, Form page)
+        {
+            return App.WaitFor(() => app.Ui(() => app.Main.ActiveMdiChild == page));
+        }
+
+        [Fact]
+        public void U2_Hydra_wizard_writes_the_SDK_firmware_and_a_wrong_board_fails()
+        {
+            using (var app = new App())
+            {
+                File.WriteAllText(Path.Combine(app.Boards, "hydra", "firmware"), "4.3.0.0");
+                StartWizard(app, "FEZ Hydra", "FEZ Hydra");
+                var step2 = app.Main._hydraupdater_step2;
+                Assert.True(App.WaitFor(() => app.Ui(() => App.Field<ListView>(step2, "listViewFiles").Items.Count) == 2));
+                app.Click(step2, "bt_hydra_step2_next_Click");
+                Assert.True(Shows(app, app.Main._hydraupdater_stepdone));
+                Assert.Contains("Version: 4.3.8.1", app.Ui(() => App.Field<Control>(app.Main._hydraupdater_stepdone, "lb_stepdone_tinybooter_version").Text));
+                Assert.Contains("Deploying ER_FLASH.hex", app.Ui(() => App.Field<RichTextBox>(app.Main._hydraupdater_step3, "richtextbox_hydra_step3").Text));
+                Assert.Equal("4.3.8.1", app.BoardFile("hydra", "firmware"));
+
+                app.Select("G120");
+                app.Click(app.Main._hydraupdater_stepdone, "button1_Click");
+                app.Click(step2, "bt_hydra_step2_next_Click");
+                Assert.True(Shows(app, app.Main._hydraupdater_stepfailed));
+                app.Click(app.Main._hydraupdater_stepfailed, "bt_spider_stepfailed_stepover_Click");
+                Assert.True(Shows(app, step2));
+
+                step2.hydra_updater.s_FirmwarePath_full = "";
+                app.Click(step2, "bt_hydra_step2_next_Click");
+                Assert.True(app.HasMessage("No firmware file found"));
+                Assert.True(Shows(app, step2));
+            }
+        }
+
+        [Fact]
+        public void U3_USBizi_wizard_runs_step1_step3_done()
+        {
+            using (var app = new App())
+            {
+                File.WriteAllText(Path.Combine(app.Boards, "usbizi", "loader"), "4.3.0.0");
+                StartWizard(app, "USBizi", "USBizi");
+                Assert.True(Shows(app, app.Main._UBiziupdater_step1));
+                app.Click(app.Main._UBiziupdater_step1, "bt_USBizi_next_button_Click");
+                Assert.True(Shows(app, app.Main._USBiziupdater_stepdone));
+                Assert.Equal("4.3.8.1", app.BoardFile("usbizi", "loader"));
+            }
+        }
+
+        [Fact]
+        public void Updater_finds_the_SDK_files_and_checks_the_board()
+        {
+            using (var app = new App())
+            {
+                var spider = new Updater.Updater(DeviceManager.RENVABEX_Device.Spider, app.Main);
+                spider.Init_RENVABEX_SDK_Path("v4.3");
+                Assert.EndsWith(Path.Combine("EMX", "Firmware"), spider.s_FirmwarePath_full);
+                Assert.EndsWith(Path.Combine("EMX", "Loader", "TinyBooter.hex"), spider.s_TinyBooterFile_full);
+                Assert.Equal("4.3.8.1", spider.s_Firmware_version);
+                spider.Init_RENVABEX_SDK_Path("v9.9");
+                Assert.Equal("", spider.s_FirmwarePath_full);
+                Assert.Equal("", spider.s_TinyBooterFile_full);
+
+                app.Select("EMX");
+                Assert.True(app.Ui(() => spider.isCorrectDevice(app.Main)));
+                app.Select("G120");
+                Assert.False(app.Ui(() => spider.isCorrectDevice(app.Main)));
+            }
+        }
+    }
+}
