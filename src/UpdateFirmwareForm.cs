@@ -77,6 +77,21 @@ namespace FEZConfig
                 case DeviceManager.RENVABEX_Device.USBizi:
                     tinyconfiguaration._UBiziupdater_step1.Activate();
                     break;
+                case DeviceManager.RENVABEX_Device.EMX:
+                    tinyconfiguaration._emxupdater_step1.Activate();
+                    break;
+                case DeviceManager.RENVABEX_Device.Spider:
+                    tinyconfiguaration._spiderupdater_step1.Activate();
+                    break;
+                case DeviceManager.RENVABEX_Device.G120:
+                    tinyconfiguaration._g120updater_step1.Activate();
+                    break;
+                case DeviceManager.RENVABEX_Device.G80:
+                    tinyconfiguaration._g80updater_step1.Activate();
+                    break;
+                case DeviceManager.RENVABEX_Device.SpiderII:
+                    tinyconfiguaration._spiderIIupdater_step1.Activate();
+                    break;
             }
         }
 

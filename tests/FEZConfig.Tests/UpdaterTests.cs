@@ -64,6 +64,52 @@ namespace FEZConfig.Tests
         }
 
         [Fact]
+        public void U4_Other_wizard_updates_an_EMX_board_and_refuses_a_wrong_board_and_G80_on_4_2()
+        {
+            using (var app = new App())
+            {
+                File.WriteAllText(Path.Combine(app.Boards, "emx", "loader"), "4.3.0.0");
+                StartWizard(app, "EMX", "EMX");
+                var step1 = app.Main._emxupdater_step1;
+                Assert.True(App.WaitFor(() => app.Ui(() => App.Field<ListView>(step1, "listViewFiles").Items.Count) == 1));
+                app.Click(step1, "button1_Click");
+                Assert.True(App.WaitFor(() => app.Ui(() => App.Field<ListView>(app.Main._other_step2, "listViewFiles").Items.Count) == 2));
+                app.Click(app.Main._other_step2, "bt_other_step2_next_Click");
+                Assert.True(Shows(app, app.Main._other_stepdone));
+                Assert.Equal("EMX was updated successfully!", app.Ui(() => App.Field<Control>(app.Main._other_stepdone, "device_title_txt").Text));
+                Assert.Equal("4.3.8.1", app.BoardFile("emx", "loader"));
+                app.Click(app.Main._other_stepdone, "button1_Click");
+                Assert.True(Shows(app, step1));
+
+                app.Select("G120");
+                app.Click(step1, "button1_Click");
+                app.Click(app.Main._other_step2, "bt_other_step2_next_Click");
+                Assert.True(Shows(app, app.Main._other_stepfailed));
+                app.Click(app.Main._other_stepfailed, "bt_spider_stepfailed_stepover_Click");
+                Assert.True(Shows(app, step1));
+
+                app.Ui(() => { var versions = App.Field<ComboBox>(app.Main._g80updater_step1, "FirmwareVersionCmb"); versions.SelectedIndex = versions.Items.IndexOf("v4.2"); });
+                Assert.True(app.HasMessage("The device doesn't support NetMF v4.2"));
+            }
+        }
+
+        [Fact]
+        public void U5_SpiderII_wizard_updates_a_G120_board()
+        {
+            using (var app = new App())
+            {
+                StartWizard(app, "G120", "FEZ Spider II");
+                Assert.True(Shows(app, app.Main._spiderIIupdater_step1));
+                app.Click(app.Main._spiderIIupdater_step1, "bt_g120_next_button_Click");
+                Assert.True(Shows(app, app.Main._spiderIIupdater_step2));
+                app.Click(app.Main._spiderIIupdater_step2, "bt_spiderII_step2_next_Click");
+                Assert.True(Shows(app, app.Main._other_stepdone));
+                Assert.Equal("SpiderII was updated successfully!", app.Ui(() => App.Field<Control>(app.Main._other_stepdone, "device_title_txt").Text));
+                Assert.Equal("4.3.8.1", app.BoardFile("g120", "firmware"));
+            }
+        }
+
+        [Fact]
         public void Updater_finds_the_SDK_files_and_checks_the_board()
         {
             using (var app = new App())
