@@ -13,25 +13,23 @@ namespace FEZConfig.Tests
         static string App1 = Path.Combine(App.Root, "stubs", "apps", "Blinky.hex");
         static string App2 = Path.Combine(App.Root, "stubs", "apps", "Serial.hex");
 
-        /// <summary>Answers the next file dialog as a user would: types the names and presses Open/Save.</summary>
-        static void AnswerFileDialog(string names)
+        /// <summary>Answers the next file dialog with the given files, as if they were picked and Open/Save pressed.</summary>
+        static void AnswerFileDialog(params string[] files)
         {
             new Thread(() =>
             {
                 Form form = null;
-                App.WaitFor(() => (form = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(f => f.GetType().Name == "DialogForm")) != null);
+                App.WaitFor(() => (form = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible)) != null);
                 object dialog = App.Field<object>(form, "owner");
-                form.BeginInvoke((Action)(() =>
-                {
-                    App.Field<ComboBox>(dialog, "fileNameComboBox").Text = names;
-                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
-                }));
+                typeof(FileDialog).GetField("fileNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, files);
+                typeof(FileDialog).GetField("disable_form_closed_event", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, true);
+                form.BeginInvoke((Action)(() => form.DialogResult = DialogResult.OK));
             }) { IsBackground = true }.Start();
         }
 
         static void Browse(App app)
         {
-            AnswerFileDialog("\"" + App1 + "\" \"" + App2 + "\"");
+            AnswerFileDialog(App1, App2);
             app.Click(app.Main._deploymentForm, "bt_Browse_Click");
         }
 
