@@ -14,6 +14,9 @@ namespace FEZConfig
         public int currentloop;
         public int maxloop;
         private bool finished = false;
+        // Mono drops a form's handle when its modal loop ends, so worker threads Invoke through
+        // this control, whose handle lives as long as the form.
+        private Control invoker;
 
         private System.Windows.Forms.ProgressBar progressBar;
         private System.Windows.Forms.Label lb_title;
@@ -22,18 +25,18 @@ namespace FEZConfig
         public ProgressForm()
         {
             InitializeComponent();
-            // The handle is made on the creating (UI) thread, so worker threads can Invoke at once.
-            IntPtr handle = this.Handle;
+            invoker = new Control();
+            IntPtr handle = invoker.Handle;
         }
 
         private delegate void UpdateProgress(long value, long total, string status);
 
         public void UpdateDelpymentProgressBar(long value, long total, string status)
         {
-            if (this.InvokeRequired)
+            if (invoker.InvokeRequired)
             {
                 UpdateProgress d = new UpdateProgress(UpdateDelpymentProgressBar);
-                this.Invoke(d, new object[] { value, total, status });
+                invoker.Invoke(d, new object[] { value, total, status });
                 return;
             }
             progressBar.Maximum = 100;

@@ -77,10 +77,13 @@ namespace FEZConfig.Tests
         {
             using (var app = new App())
             {
-                PutApplication(app);
                 app.Select("EMX");
+                // Twice: the second erase reports through the progress window after its first modal loop.
+                PutApplication(app);
                 app.Click(app.Main._deploymentForm, "bt_Earse_Click");
-                Assert.True(app.HasMessage("The application has been erased successfully."));
+                PutApplication(app);
+                app.Click(app.Main._deploymentForm, "bt_Earse_Click");
+                Assert.Equal(2, app.Messages.Count(m => m == "The application has been erased successfully."));
                 Assert.Empty(Directory.GetFiles(Path.Combine(app.Boards, "emx", "flash")));
             }
         }
