@@ -144,8 +144,8 @@ namespace FEZConfig.GPAL_Configuaration
 
         }
         /// <summary>
-        /// Reads and writes whichever block isOSHWDevice selects; the other block is left
-        /// unchanged.
+        /// Reads whichever block isOSHWDevice selects. Writes go to m_cfg, which Save copies into
+        /// the OSHW block on those boards.
         /// </summary>
         public uint LCD_Width
         {
@@ -158,7 +158,7 @@ namespace FEZConfig.GPAL_Configuaration
                 }
                 else
                 {
-                    this.m_cfg_oshw.lcd.Width = value;
+                    this.m_cfg.lcd.Width = value;
                 }
             }
         }
@@ -174,7 +174,7 @@ namespace FEZConfig.GPAL_Configuaration
                 }
                 else
                 {
-                    this.m_cfg_oshw.lcd.Height = value;
+                    this.m_cfg.lcd.Height = value;
                 }
             }
         }
@@ -190,7 +190,7 @@ namespace FEZConfig.GPAL_Configuaration
                 }
                 else
                 {
-                    this.m_cfg_oshw.lcd.OutputEnableIsFixed = value;
+                    this.m_cfg.lcd.OutputEnableIsFixed = value;
                 }
             }
         }
@@ -206,7 +206,7 @@ namespace FEZConfig.GPAL_Configuaration
                 }
                 else
                 {
-                    this.m_cfg_oshw.lcd.OutputEnablePolarity = value;
+                    this.m_cfg.lcd.OutputEnablePolarity = value;
                 }
             }
         }
