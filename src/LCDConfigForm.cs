@@ -13,6 +13,7 @@ namespace FEZConfig
     {
         private TinyConfiguaration tinyconfiguaration;
         private RENVABEX_GPALConfiguaration gpalconfig;
+        private bool isActive = false;
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.GroupBox groupBox2;
@@ -39,16 +40,20 @@ namespace FEZConfig
         {
             tinyconfiguaration = tinycfg;
             InitializeComponent();
-            this.Activated += new EventHandler(LCDConfigForm_Activated);
+            // Mono raises a page's Activated only when the focus change allows it, so the page
+            // follows the main window's MdiChildActivate, which every Activate raises.
+            tinyconfiguaration.MdiChildActivate += new EventHandler(LCDConfigForm_Activated);
         }
 
         /// <summary>
-        /// Only an activation as the LCD page reads the board, so the start-up activation does not
-        /// connect.
+        /// Only a switch to this page as the LCD page reads the board, so the start-up activation
+        /// does not connect and clicks inside the shown page keep the edits.
         /// </summary>
         private void LCDConfigForm_Activated(object sender, EventArgs e)
         {
-            if (tinyconfiguaration.formActive_flag == TinyConfiguaration.FORM.FORM_LCD_CONFIG)
+            bool wasActive = isActive;
+            isActive = (tinyconfiguaration.ActiveMdiChild == this);
+            if (isActive && !wasActive && tinyconfiguaration.formActive_flag == TinyConfiguaration.FORM.FORM_LCD_CONFIG)
             {
                 ShowLCDConfigForm();
             }
