@@ -133,10 +133,11 @@ namespace FEZConfig
 
         private void AddField(string text, System.Windows.Forms.TextBox tb, int top)
         {
-            System.Windows.Forms.Label lb = new System.Windows.Forms.Label();
+            Flex.TransparentLabel lb = new Flex.TransparentLabel();
             lb.Location = new System.Drawing.Point(20, top + 3);
             lb.Size = new System.Drawing.Size(150, 20);
             lb.Text = text;
+            tb.ForeColor = System.Drawing.SystemColors.WindowText;
             tb.Location = new System.Drawing.Point(180, top);
             tb.Size = new System.Drawing.Size(200, 20);
             this.groupBox1.Controls.Add(lb);
@@ -171,6 +172,7 @@ namespace FEZConfig
             // 
             // cb_EnableDhcp
             // 
+            this.cb_EnableDhcp.BackColor = System.Drawing.Color.Transparent;
             this.cb_EnableDhcp.Location = new System.Drawing.Point(20, 24);
             this.cb_EnableDhcp.Name = "cb_EnableDhcp";
             this.cb_EnableDhcp.Size = new System.Drawing.Size(200, 24);
