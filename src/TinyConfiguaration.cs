@@ -144,14 +144,6 @@ namespace FEZConfig
                 this.navigation.Height = height + 8;
                 ShowPage(FORM.FORM_CONNECT);
             };
-            // Mono raises a page's Activated again only after the page was deactivated, and showing
-            // leaves every page activated; activating each in turn (not possible while the window
-            // is still being shown) deactivates the one before.
-            this.Shown += (s, e) =>
-            {
-                foreach (Form page in this.MdiChildren) page.Activate();
-                ShowPage(FORM.FORM_CONNECT);
-            };
         }
 
         /// <summary>
