@@ -473,13 +473,13 @@ namespace FEZConfig
                     if (address[i] == '-')
                     {
                         substr = address.Substring(j, i - j);
-                        retaddr[z] = (byte)FEZUtil.HexStringToInt(substr);
+                        if (z < 6) retaddr[z] = (byte)FEZUtil.HexStringToInt(substr);
                         z++;
                     }
                     else if (i == address.Length - 1)
                     {
                         substr = address.Substring(j, i - j + 1);
-                        retaddr[z] = (byte)FEZUtil.HexStringToInt(substr);
+                        if (z < 6) retaddr[z] = (byte)FEZUtil.HexStringToInt(substr);
                         z++;
                     }
                     j = i + 1;

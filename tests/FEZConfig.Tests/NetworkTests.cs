@@ -57,6 +57,7 @@ namespace FEZConfig.Tests
                 Assert.Equal(uint.MaxValue, dm.Convert6BytesMacAddressStringToInt("00-21-03-80-00"));
                 Assert.Equal(new byte[] { 0x00, 0x21, 0x03, 0x80, 0x00, 0x01 }, dm.ConverMacAddressToArrayString("00-21-03-80-00-01"));
                 Assert.Null(dm.ConverMacAddressToArrayString("00-21-03-80-00"));
+                Assert.Null(dm.ConverMacAddressToArrayString("00-21-03-80-00-01-02"));
 
                 System.Net.IPAddress ip = null;
                 Assert.True(app.Ui(() => dm.CheckDecimalToIp("bad ip", new TextBox { Text = "255.255.255.0" }, out ip)));
