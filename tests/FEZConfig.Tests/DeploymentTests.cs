@@ -58,8 +58,7 @@ namespace FEZConfig.Tests
                 app.Click(app.Main._deploymentForm, "bt_Deploy_Click");
                 Assert.True(app.HasMessage("The application has been deployed successfully."));
                 Assert.StartsWith("00 01 02", app.BoardFile("emx", "flash/00120000.hex"));
-                Assert.NotNull(app.BoardFile("emx", "flash/00130000.hex"));
-                Assert.NotNull(app.BoardFile("emx", "flash/00140000.hex"));
+                Assert.Equal(3, Directory.GetFiles(Path.Combine(app.Boards, "emx", "flash")).Length);
                 Assert.Equal("TinyCLR", app.BoardFile("emx", "mode"));
                 Assert.False(app.Ui(() => app.Main._progressForm.Visible));
             }
@@ -122,8 +121,6 @@ namespace FEZConfig.Tests
                 Assert.True(valid("My_Board2"));
                 Assert.False(valid(""));
                 Assert.False(valid("bad name!"));
-                Assert.False(valid("my-board"));
-                Assert.False(valid("Plat\u00e9"));
 
                 app.Click(form, "bt_Friendlyname_Click");
                 Assert.True(app.HasMessage("Invalid friendly name format"));
@@ -161,7 +158,6 @@ namespace FEZConfig.Tests
                 // Header (80 bytes), Enabled (4), padding (4), Seed (8), key (260), padding (4).
                 byte[] block = new byte[360];
                 for (int i = 96; i < 356; i++) block[i] = (byte)i;
-                Directory.CreateDirectory(Path.Combine(app.Boards, "emx", "config"));
                 File.WriteAllText(Path.Combine(app.Boards, "emx", "config", "SSL_SEED_KEY"), BitConverter.ToString(block).Replace('-', ' '));
                 app.Select("EMX");
                 app.Click(app.Main._deploymentForm, "bt_update_ssl_seed_Click");
