@@ -102,7 +102,7 @@ namespace FEZConfig.Tests
                 Assert.True(Shows(app, app.Main._spiderIIupdater_step1));
                 app.Click(app.Main._spiderIIupdater_step1, "bt_g120_next_button_Click");
                 Assert.True(Shows(app, app.Main._spiderIIupdater_step2));
-                app.Click(app.Main._spiderIIupdater_step2, "bt_spiderII_step2_next_Click");
+                app.Click(app.Main._spiderIIupdater_step2, "bt_other_step2_next_Click");
                 Assert.True(Shows(app, app.Main._other_stepdone));
                 Assert.Equal("SpiderII was updated successfully!", app.Ui(() => App.Field<Control>(app.Main._other_stepdone, "device_title_txt").Text));
                 Assert.Equal("4.3.8.1", app.BoardFile("g120", "firmware"));

@@ -43,7 +43,7 @@ namespace FEZConfig.Updater.Other
             new System.Threading.Thread(other_updater.AddFirmwareFilesToListView).Start();
         }
 
-        private void bt_other_step2_next_Click(object sender, EventArgs e)
+        protected void bt_other_step2_next_Click(object sender, EventArgs e)
         {
             if (!other_updater.IsReadyToUpdate(tinyconfiguaration))
                 return;
