@@ -13,7 +13,6 @@ namespace FEZConfig
     {
         private TinyConfiguaration tinyconfiguaration;
         private RENVABEX_GPALConfiguaration gpalconfig;
-        private bool isActive = false;
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.GroupBox groupBox2;
@@ -40,20 +39,16 @@ namespace FEZConfig
         {
             tinyconfiguaration = tinycfg;
             InitializeComponent();
-            // Mono raises a page's Activated only when the focus change allows it, so the page
-            // follows the main window's MdiChildActivate, which every Activate raises.
-            tinyconfiguaration.MdiChildActivate += new EventHandler(LCDConfigForm_Activated);
+            this.Activated += new EventHandler(LCDConfigForm_Activated);
         }
 
         /// <summary>
-        /// Only a switch to this page as the LCD page reads the board, so the start-up activation
-        /// does not connect and clicks inside the shown page keep the edits.
+        /// Every page is activated once at start-up; the board is read only when this is the page
+        /// chosen in the navigation.
         /// </summary>
         private void LCDConfigForm_Activated(object sender, EventArgs e)
         {
-            bool wasActive = isActive;
-            isActive = (tinyconfiguaration.ActiveMdiChild == this);
-            if (isActive && !wasActive && tinyconfiguaration.formActive_flag == TinyConfiguaration.FORM.FORM_LCD_CONFIG)
+            if (tinyconfiguaration.formActive_flag == TinyConfiguaration.FORM.FORM_LCD_CONFIG)
             {
                 ShowLCDConfigForm();
             }
