@@ -57,9 +57,7 @@ namespace FEZConfig
 
         private void ShowUpdateFirmwareForm()
         {
-            int index = Array.IndexOf(devices, tinyconfiguaration._connectionForm.GetBaseDevice());
-            if (index >= 0)
-                lb_devices.SelectedIndex = index;
+            lb_devices.SelectedIndex = Array.IndexOf(devices, tinyconfiguaration._connectionForm.GetBaseDevice());
         }
 
         private void bt_next_Click(object sender, EventArgs e)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.NetMicroFramework.Tools;
@@ -218,12 +219,18 @@ namespace FEZConfig.Updater
 
         public bool LoadFirmware(TinyConfiguaration tinycfg)
         {
+            if (isNeedUpdateTinyBooter && !LoadTinyBooter(tinycfg))
+                return false;
             return LoadFiles(tinycfg, "firmware", GetFirmwareFiles());
         }
 
+        /// <summary>
+        /// A board with only firmware (USBizi) takes its firmware through the loader, in the same run.
+        /// </summary>
         public bool LoadTinyBooter(TinyConfiguaration tinycfg)
         {
-            return LoadFiles(tinycfg, "TinyBooter", new string[] { s_TinyBooterFile_full });
+            string[] files = { s_TinyBooterFile_full };
+            return LoadFiles(tinycfg, "TinyBooter", isDeviceHasOnlyFirmware ? files.Concat(GetFirmwareFiles()).ToArray() : files);
         }
 
         /// <summary>

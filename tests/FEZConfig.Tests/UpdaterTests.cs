@@ -26,6 +26,7 @@ namespace FEZConfig.Tests
             using (var app = new App())
             {
                 File.WriteAllText(Path.Combine(app.Boards, "hydra", "firmware"), "4.3.0.0");
+                File.WriteAllText(Path.Combine(app.Boards, "hydra", "loader"), "4.3.0.0");
                 StartWizard(app, "FEZ Hydra", "FEZ Hydra");
                 var step2 = app.Main._hydraupdater_step2;
                 Assert.True(App.WaitFor(() => app.Ui(() => App.Field<ListView>(step2, "listViewFiles").Items.Count) == 2));
@@ -34,6 +35,7 @@ namespace FEZConfig.Tests
                 Assert.Contains("Version: 4.3.8.1", app.Ui(() => App.Field<Control>(app.Main._hydraupdater_stepdone, "lb_stepdone_tinybooter_version").Text));
                 Assert.Contains("Deploying ER_FLASH.hex", app.Ui(() => App.Field<RichTextBox>(app.Main._hydraupdater_step3, "richtextbox_hydra_step3").Text));
                 Assert.Equal("4.3.8.1", app.BoardFile("hydra", "firmware"));
+                Assert.Equal("4.3.8.1", app.BoardFile("hydra", "loader"));
 
                 app.Select("G120");
                 app.Click(app.Main._hydraupdater_stepdone, "button1_Click");
@@ -60,6 +62,7 @@ namespace FEZConfig.Tests
                 app.Click(app.Main._UBiziupdater_step1, "bt_USBizi_next_button_Click");
                 Assert.True(Shows(app, app.Main._USBiziupdater_stepdone));
                 Assert.Equal("4.3.8.1", app.BoardFile("usbizi", "loader"));
+                Assert.Equal("4.3.8.1", app.BoardFile("usbizi", "firmware"));
             }
         }
 

@@ -48,9 +48,7 @@ namespace FEZConfig.Updater.Other
         /// </summary>
         private void MyThreadUpdate()
         {
-            if (other_updater.isCorrectDevice(tinyconfiguaration) &&
-                (!other_updater.isNeedUpdateTinyBooter || other_updater.LoadTinyBooter(tinyconfiguaration)) &&
-                other_updater.LoadFirmware(tinyconfiguaration))
+            if (other_updater.isCorrectDevice(tinyconfiguaration) && other_updater.LoadFirmware(tinyconfiguaration))
             {
                 tinyconfiguaration._other_stepdone.other_updater = other_updater;
                 tinyconfiguaration._other_stepdone.Invoke(new CallFunctionEmptyParam(ActiveFormDone));

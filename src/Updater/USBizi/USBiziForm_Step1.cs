@@ -35,6 +35,7 @@ namespace FEZConfig.Updater.USBizi
             if (USBizi_updater == null)
             {
                 USBizi_updater = new Updater(DeviceManager.RENVABEX_Device.USBizi, tinyconfiguaration);
+                USBizi_updater.isDeviceHasOnlyFirmware = true;
             }
             if (USBizi_updater.s_TinyBooterFile_full == null || USBizi_updater.s_TinyBooterFile_full.Length <= 0)
             {
