@@ -163,50 +163,50 @@ namespace FEZConfig
                         {
                         }
                     }
-                    if (cb_DeviceName.Items.Count > 0)
-                    {
+                }
+                if (cb_DeviceName.Items.Count > 0)
+                {
 
-                        SetIndex d_index = new SetIndex(cb_DeviceNameSetIndex);
-                        // When the saved index is past the end, cb_DeviceNameSetIndex clamps it to
-                        // the last item. If no index was saved, the first entry is chosen.
-                        if (cb_DeviceName.Items.Count >= tinyconfiguaration._currentDeviceIndex && tinyconfiguaration._currentDeviceIndex != -1)
-                        {
-                            try
-                            {
-                                this.cb_DeviceName.Invoke(d_index, tinyconfiguaration._currentDeviceIndex);
-                            }
-                            catch
-                            {
-                            }
-                        }
-                        else if (cb_DeviceName.Items.Count > 0)
-                        {
-                            tinyconfiguaration._currentDeviceIndex = 0;
-                            try
-                            {
-                                this.cb_DeviceName.Invoke(d_index, tinyconfiguaration._currentDeviceIndex);
-                            }
-                            catch
-                            {
-                            }
-                        }
-
-                    }
-                    else
+                    SetIndex d_index = new SetIndex(cb_DeviceNameSetIndex);
+                    // When the saved index is past the end, cb_DeviceNameSetIndex clamps it to
+                    // the last item. If no index was saved, the first entry is chosen.
+                    if (cb_DeviceName.Items.Count >= tinyconfiguaration._currentDeviceIndex && tinyconfiguaration._currentDeviceIndex != -1)
                     {
-                        if (showMessageInfo)
+                        try
                         {
-                            if (tinyconfiguaration.formActive_flag == TinyConfiguaration.FORM.FORM_CONNECT)
-                            {
-                                tinyconfiguaration._connectionForm.DumpToOutput("There is no device connected or no response from device. Try to Reset or Re-connect your device.", true, Color.Red);
-                            }
-                            else
-                            {
-                                MessageBox.Show("There is no device connected or no response from device. Try to Reset or Re-connect your device.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                            }
+                            this.cb_DeviceName.Invoke(d_index, tinyconfiguaration._currentDeviceIndex);
                         }
-                        DisconnectAllDevice();
+                        catch
+                        {
+                        }
                     }
+                    else if (cb_DeviceName.Items.Count > 0)
+                    {
+                        tinyconfiguaration._currentDeviceIndex = 0;
+                        try
+                        {
+                            this.cb_DeviceName.Invoke(d_index, tinyconfiguaration._currentDeviceIndex);
+                        }
+                        catch
+                        {
+                        }
+                    }
+
+                }
+                else
+                {
+                    if (showMessageInfo)
+                    {
+                        if (tinyconfiguaration.formActive_flag == TinyConfiguaration.FORM.FORM_CONNECT)
+                        {
+                            tinyconfiguaration._connectionForm.DumpToOutput("There is no device connected or no response from device. Try to Reset or Re-connect your device.", true, Color.Red);
+                        }
+                        else
+                        {
+                            MessageBox.Show("There is no device connected or no response from device. Try to Reset or Re-connect your device.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        }
+                    }
+                    DisconnectAllDevice();
                 }
                 UpdateConnectionStatus((cb_DeviceName.Items.Count > 0));
                 UpdateForm cf = new UpdateForm(FormRefresh);
@@ -722,12 +722,14 @@ namespace FEZConfig
             string rootreg = (Environment.Is64BitOperatingSystem ? @"SOFTWARE\Wow6432Node\" : @"SOFTWARE\") + @"RENVABEX Electronics\NETMF v4.3 SDK\Versions\" + DeviceName;
             try
             {
-                Microsoft.Win32.RegistryKey netReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(rootreg);
-                if (netReg == null)
-                    return "Not found for this device.";
-                // Callers compare the result against this exact text to detect "no SDK entry", so
-                // it must stay identical in every return here and in GetCurrentFirmwareInSDK.
-                return (string)netReg.GetValue("Loader", "Not found for this device.");
+                using (Microsoft.Win32.RegistryKey netReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(rootreg))
+                {
+                    if (netReg == null)
+                        return "Not found for this device.";
+                    // Callers compare the result against this exact text to detect "no SDK entry", so
+                    // it must stay identical in every return here and in GetCurrentFirmwareInSDK.
+                    return (string)netReg.GetValue("Loader", "Not found for this device.");
+                }
             }
             catch
             {
@@ -745,10 +747,12 @@ namespace FEZConfig
                 + @"RENVABEX Electronics\NETMF v" + version + " SDK\\Versions\\" + DeviceName;
             try
             {
-                Microsoft.Win32.RegistryKey netReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(rootreg);
-                if (netReg == null)
-                    return "Not found for this device.";
-                return (string)netReg.GetValue("Firmware", "Not found for this device.");
+                using (Microsoft.Win32.RegistryKey netReg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(rootreg))
+                {
+                    if (netReg == null)
+                        return "Not found for this device.";
+                    return (string)netReg.GetValue("Firmware", "Not found for this device.");
+                }
             }
             catch
             {
@@ -928,6 +932,8 @@ namespace FEZConfig
             }
             catch (Exception)
             {
+                // The caller's handler shows the error.
+                throw;
             }
 
             return info;

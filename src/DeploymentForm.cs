@@ -40,6 +40,7 @@ namespace FEZConfig
         private System.Windows.Forms.GroupBox groupBox4;
         private System.Windows.Forms.Button bt_update_ssl_seed;
         private bool IsDeployedSuccess = false;
+        private bool IsErasedSuccess = false;
 
         /// <summary>
         /// Required designer variable.
@@ -272,7 +273,10 @@ namespace FEZConfig
                         // closes.
                         new Thread(EraseDeployment).Start();
                         this.tinyconfiguaration._progressForm.ShowDialog();
-                        MessageBox.Show("The application has been erased successfully.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        if (IsErasedSuccess)
+                            MessageBox.Show("The application has been erased successfully.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        else
+                            MessageBox.Show("Failure - Device is not connected or not responding.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     }
                 }
             }
@@ -287,11 +291,12 @@ namespace FEZConfig
             // Erase is a single step, so currentloop and maxloop are both 1 before the progress
             // form reads them.
             tinyconfiguaration._progressForm.currentloop = tinyconfiguaration._progressForm.maxloop = 1;
+            IsErasedSuccess = false;
             try
             {
-                // Exceptions from Erase are swallowed so the final progress update below still
-                // runs and the progress dialog gets its last step.
-                device.Erase(EraseOptions.Deployment);
+                // Exceptions from Erase are caught so the final progress update below still runs
+                // and the progress dialog gets its last step; IsErasedSuccess then stays false.
+                IsErasedSuccess = device.Erase(EraseOptions.Deployment);
             }
             catch { }
             tinyconfiguaration._progressForm.UpdateDelpymentProgressBar((long)100, (long)100, "Restart device...");
@@ -313,11 +318,12 @@ namespace FEZConfig
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(ex.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    // Shown on the UI thread, above the progress dialog, so it can be answered.
+                    tinyconfiguaration.Invoke(new MethodInvoker(() => MessageBox.Show(ex.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop)));
+                    break;
                 }
                 // IsDeployedSuccess is set true only when the last file's iteration completes; an
-                // exception on an earlier file shows a message but the loop still runs on, so only
-                // the last file decides success unless Deploy returns false first.
+                // exception or a false result from Deploy ends the loop before that.
                 if( counter == (totalHexfile-1))
                     IsDeployedSuccess = true;
 
@@ -514,7 +520,10 @@ namespace FEZConfig
                         MessageBox.Show("Updating SSL complete.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
-                catch { }
+                catch
+                {
+                    MessageBox.Show("No response from device.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 finally
                 {
                     this.Cursor = System.Windows.Forms.Cursors.Default;

@@ -102,6 +102,7 @@ namespace FEZConfig
         public void Dispose()
         {
             this._disposed = true;
+            if( _mfdeploy != null ) _mfdeploy.OnDeviceListUpdate -= new EventHandler<EventArgs>(_mfdeploy_OnDeviceListUpdate);
             GC.SuppressFinalize(this);
         }
 
@@ -284,8 +285,9 @@ namespace FEZConfig
             }
            
             // Success is read from the remaining count. A used-up round limit leaves it at -1 and
-            // any exception forces it to 0, and both give false.
-            return nTimeoutCount > 0 ? true : false;
+            // any exception forces it to 0, and both give false, as does a failed reconnect that
+            // left no device.
+            return (_mfdevice != null && nTimeoutCount > 0) ? true : false;
         }
 
         public void DisConnectAndRunCLR()
@@ -393,9 +395,9 @@ namespace FEZConfig
             return Convert4BytesAddressStringToInt(address, false);
         }
 
-        public uint Convert6BytesMacAddressStringToInt(string address)
+        public ulong Convert6BytesMacAddressStringToInt(string address)
         {
-            uint retaddr = 0;
+            ulong retaddr = 0;
             string substr = "";
             int j = 0, z = 0, tt = 0;
             for (int i = j; i < address.Length; i++)
@@ -411,8 +413,8 @@ namespace FEZConfig
                         substr = address.Substring(j, i - j);
                     }
                     // Fields are '-' separated and go through FEZUtil.HexStringToInt, first field
-                    // in the lowest byte; anything but six fields returns uint.MaxValue.
-                    retaddr |= (uint)(FEZUtil.HexStringToInt(substr) << z);
+                    // in the lowest byte; anything but six fields returns ulong.MaxValue.
+                    retaddr |= (ulong)FEZUtil.HexStringToInt(substr) << z;
                     z += 8;
                     j = i + 1;
                     tt++;
@@ -420,7 +422,7 @@ namespace FEZConfig
 
             }
             if (tt == 6) return retaddr;
-            else return uint.MaxValue;
+            else return ulong.MaxValue;
         }
 
         public uint Convert4BytesAddressStringToInt(string address, bool ismac)

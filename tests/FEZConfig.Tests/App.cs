@@ -26,13 +26,11 @@ namespace FEZConfig.Tests
         public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
         private bool closed;
 
-        private static void StartUiThread()
+        public static void StartUiThread()
         {
             if (marshal != null) return;
             // The stand-in SDK is registered once, as the README's command does.
-            var register = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "stubs/sdk/register.cs") { WorkingDirectory = Root, UseShellExecute = false, RedirectStandardOutput = true });
-            register.StandardOutput.ReadToEnd();
-            register.WaitForExit();
+            Register();
             var ready = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
@@ -46,6 +44,13 @@ namespace FEZConfig.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             ready.WaitOne();
+        }
+
+        public static void Register()
+        {
+            var register = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "stubs/sdk/register.cs") { WorkingDirectory = Root, UseShellExecute = false, RedirectStandardOutput = true });
+            register.StandardOutput.ReadToEnd();
+            register.WaitForExit();
         }
 
         public static string Root

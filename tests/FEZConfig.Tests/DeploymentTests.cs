@@ -61,6 +61,17 @@ namespace FEZConfig.Tests
                 Assert.Equal(3, Directory.GetFiles(Path.Combine(app.Boards, "emx", "flash")).Length);
                 Assert.Equal("TinyCLR", app.BoardFile("emx", "mode"));
                 Assert.False(app.Ui(() => app.Main._progressForm.Visible));
+
+                // A file that no longer reads as HEX when it is deployed fails the deployment.
+                string broken = Path.Combine(app.Boards, "broken.hex");
+                File.Copy(App1, broken);
+                AnswerFileDialog(broken);
+                app.Click(app.Main._deploymentForm, "bt_Browse_Click");
+                File.WriteAllText(broken, "S1050000FFFF00\n");
+                app.Click(app.Main._deploymentForm, "bt_Deploy_Click");
+                Assert.True(app.HasMessage("Bad S-record"));
+                Assert.True(app.HasMessage("Failure - Device is not connected or not responding."));
+                Assert.Equal(1, app.Messages.Count(m => m == "The application has been deployed successfully."));
             }
         }
 
@@ -84,6 +95,13 @@ namespace FEZConfig.Tests
                 app.Click(app.Main._deploymentForm, "bt_Earse_Click");
                 Assert.Equal(2, app.Messages.Count(m => m == "The application has been erased successfully."));
                 Assert.Empty(Directory.GetFiles(Path.Combine(app.Boards, "emx", "flash")));
+
+                // A flash the board cannot read fails the erase.
+                PutApplication(app);
+                File.WriteAllText(Path.Combine(app.Boards, "emx", "flash", "zz.hex"), "07");
+                app.Click(app.Main._deploymentForm, "bt_Earse_Click");
+                Assert.True(app.HasMessage("Failure - Device is not connected or not responding."));
+                Assert.Equal(2, app.Messages.Count(m => m == "The application has been erased successfully."));
             }
         }
 

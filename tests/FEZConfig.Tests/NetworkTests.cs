@@ -53,8 +53,8 @@ namespace FEZConfig.Tests
                 DeviceManager dm = app.Main._deviceManager;
                 Assert.Equal(0x3201A8C0u, dm.Convert4BytesAddressStringToInt("192.168.1.50"));
                 Assert.Equal(uint.MaxValue, dm.Convert4BytesAddressStringToInt("300.1.1"));
-                Assert.Equal(0x0D0C0B0Au, dm.Convert6BytesMacAddressStringToInt("0A-0B-0C-0D-00-00"));
-                Assert.Equal(uint.MaxValue, dm.Convert6BytesMacAddressStringToInt("00-21-03-80-00"));
+                Assert.Equal(0x0F0E0D0C0B0Aul, dm.Convert6BytesMacAddressStringToInt("0A-0B-0C-0D-0E-0F"));
+                Assert.Equal(ulong.MaxValue, dm.Convert6BytesMacAddressStringToInt("00-21-03-80-00"));
                 Assert.Equal(new byte[] { 0x00, 0x21, 0x03, 0x80, 0x00, 0x01 }, dm.ConverMacAddressToArrayString("00-21-03-80-00-01"));
                 Assert.Null(dm.ConverMacAddressToArrayString("00-21-03-80-00"));
                 Assert.Null(dm.ConverMacAddressToArrayString("00-21-03-80-00-01-02"));

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using Microsoft.Win32;
 using System.Windows.Forms;
 using FEZConfig.Updater;
 using Xunit;
@@ -31,7 +34,10 @@ namespace FEZConfig.Tests
                 var step2 = app.Main._hydraupdater_step2;
                 Assert.True(App.WaitFor(() => app.Ui(() => App.Field<ListView>(step2, "listViewFiles").Items.Count) == 2));
                 app.Click(step2, "bt_hydra_step2_next_Click");
+                // Step 3 regaining the focus during the update starts no second run.
+                app.Click(app.Main._hydraupdater_step3, "HydraForm_Step3_Activated");
                 Assert.True(Shows(app, app.Main._hydraupdater_stepdone));
+                Assert.Equal(2, app.Ui(() => App.Field<RichTextBox>(app.Main._hydraupdater_step3, "richtextbox_hydra_step3").Lines.Count(l => l == "Connecting to the device...")));
                 Assert.Contains("Version: 4.3.8.1", app.Ui(() => App.Field<Control>(app.Main._hydraupdater_stepdone, "lb_stepdone_tinybooter_version").Text));
                 Assert.Contains("Deploying ER_FLASH.hex", app.Ui(() => App.Field<RichTextBox>(app.Main._hydraupdater_step3, "richtextbox_hydra_step3").Text));
                 Assert.Equal("4.3.8.1", app.BoardFile("hydra", "firmware"));
@@ -48,6 +54,8 @@ namespace FEZConfig.Tests
                 app.Click(step2, "bt_hydra_step2_next_Click");
                 Assert.True(app.HasMessage("No firmware file found"));
                 Assert.True(Shows(app, step2));
+                app.Click(step2, "bt_hydra_step2_back_Click");
+                Assert.True(Shows(app, app.Main._updatefirmwareForm));
             }
         }
 
@@ -69,6 +77,20 @@ namespace FEZConfig.Tests
         [Fact]
         public void U4_Other_wizard_updates_an_EMX_board_and_refuses_a_wrong_board_and_G80_on_4_2()
         {
+            // An SDK key that holds no version leaves the wizards' version lists empty.
+            App.StartUiThread();
+            string sdk = (Environment.Is64BitOperatingSystem ? @"SOFTWARE\Wow6432Node\" : @"SOFTWARE\") + @"RENVABEX Electronics\NETMF v";
+            Registry.LocalMachine.DeleteSubKeyTree(sdk + "4.3 SDK", false);
+            Registry.LocalMachine.DeleteSubKeyTree(sdk + "4.2 SDK", false);
+            try
+            {
+                using (var bare = new App(false))
+                    Assert.Equal(0, bare.Ui(() => App.Field<ComboBox>(bare.Main._g80updater_step1, "FirmwareVersionCmb").Items.Count));
+            }
+            finally
+            {
+                App.Register();
+            }
             using (var app = new App())
             {
                 File.WriteAllText(Path.Combine(app.Boards, "emx", "loader"), "4.3.0.0");

@@ -75,7 +75,9 @@ namespace FEZConfig.Updater.G80
 
             //versions
             FirmwareVersionCmb.Items.AddRange(registryKey.GetSubKeyNames().Where(i => i.ToUpper().Contains("NETMF V")).Select(i => i.Substring(6, 4)).OrderByDescending(i => i).ToArray());
-            FirmwareVersionCmb.SelectedIndex = 0;
+            registryKey.Close();
+            if (FirmwareVersionCmb.Items.Count > 0)
+                FirmwareVersionCmb.SelectedIndex = 0;
             // The designer handler was attached first, so it runs first and resets a "4.2" pick to
             // index 0 before this handler reads SelectedItem. Attaching after the initial
             // selection keeps that selection from reloading the SDK path.

@@ -62,8 +62,7 @@ namespace FEZConfig.Updater.Hydra
 
         private void bt_hydra_step2_back_Click(object sender, EventArgs e)
         {
-            tinyconfiguaration._hydraupdater_step3.hydra_updater = hydra_updater;
-            tinyconfiguaration._hydraupdater_step3.Activate();
+            tinyconfiguaration.ShowPage(TinyConfiguaration.FORM.FORM_UPDATE_FIRMWARE);
         }
 
         private void hydra_step2_firmware_button_Click(object sender, EventArgs e)

@@ -10,6 +10,8 @@ namespace FEZConfig.Updater.Hydra
 
         public Updater hydra_updater;
 
+        private System.Threading.Thread ThreadUpdate;
+
         public HydraForm_Step3(TinyConfiguaration tinycfg)
         {
             InitializeComponent();
@@ -92,8 +94,9 @@ namespace FEZConfig.Updater.Hydra
 
         private void HydraForm_Step3_Activated(object sender, EventArgs e)
         {
-            // Nothing to flash until Step2 has handed over an updater.
-            if (hydra_updater == null)
+            // Nothing to flash until Step2 has handed over an updater, and nothing more while a
+            // flashing thread still runs.
+            if (hydra_updater == null || (ThreadUpdate != null && ThreadUpdate.IsAlive))
             {
                 return;
             }
@@ -106,9 +109,7 @@ namespace FEZConfig.Updater.Hydra
             tinyconfiguaration._hydraupdater_step3.hydra_updater.richtextbox_log = this.richtextbox_hydra_step3;
             tinyconfiguaration._hydraupdater_step3.hydra_updater.progress_tilte = this.lb_hydra_step3_tiltle;
 
-            // Activated fires each time the form regains focus, so every such activation starts
-            // another flashing thread.
-            System.Threading.Thread ThreadUpdate = new System.Threading.Thread(MyThreadUpdate);
+            ThreadUpdate = new System.Threading.Thread(MyThreadUpdate);
             ThreadUpdate.Start();
         }
 

@@ -13,6 +13,7 @@ namespace FEZConfig.Updater.Other
     {
         public Updater other_updater = null;
         private TinyConfiguaration tinyconfiguaration;
+        private Thread updateThread;
 
         private System.ComponentModel.IContainer components = null;
         private Flex.TransparentLabel device_title_txt;
@@ -62,7 +63,8 @@ namespace FEZConfig.Updater.Other
 
         private void Other_Step3_Activated(object sender, EventArgs e)
         {
-            if (other_updater == null)
+            // Activated also fires when the form regains focus; no second thread while one runs.
+            if (other_updater == null || (updateThread != null && updateThread.IsAlive))
                 return;
 
             device_title_txt.Text = other_updater.GetCurrentDeviceUpdateName() + " Updater";
@@ -71,7 +73,7 @@ namespace FEZConfig.Updater.Other
             other_updater.richtextbox_log = this.richtextbox_other_step3;
             other_updater.progress_tilte = this.lb_other_step3_tiltle;
             richtextbox_other_step3.Clear();
-            new Thread(MyThreadUpdate).Start();
+            (updateThread = new Thread(MyThreadUpdate)).Start();
         }
 
         protected override void Dispose(bool disposing)

@@ -76,6 +76,7 @@ namespace FEZConfig.Updater.SpiderII
                 .Select(i => i.Substring(6, 4))
                 .OrderByDescending(i => i)
                 .ToArray();
+            OurKey.Close();
             FirmwareVersionCmb.Items.AddRange(firmwares);
             if (firmwares.Length > 0)
                 FirmwareVersionCmb.SelectedIndex = 0;

@@ -8,6 +8,7 @@ namespace FEZConfig.Updater.USBizi
     {
         public Updater USBizi_updater = null;
         private TinyConfiguaration tinyconfiguaration;
+        private Thread updateThread;
 
         public USBiziForm_Step3(TinyConfiguaration tinycfg)
         {
@@ -61,7 +62,8 @@ namespace FEZConfig.Updater.USBizi
 
         private void USBiziForm_Step3_Activated(Object sender, EventArgs e)
         {
-            if (USBizi_updater == null)
+            // Activated also fires when the form regains focus; no second thread while one runs.
+            if (USBizi_updater == null || (updateThread != null && updateThread.IsAlive))
                 return;
 
             // Progress, log and title controls are wired in before the thread starts, so the
@@ -71,8 +73,7 @@ namespace FEZConfig.Updater.USBizi
             USBizi_updater.richtextbox_log = this.richtextbox_USBizi_step3;
             USBizi_updater.progress_tilte = this.lb_USBizi_step3_tiltle;
             USBizi_updater.richtextbox_log.Clear();
-            // Each pass through this handler with an updater set starts a new worker thread.
-            Thread updateThread = new Thread(new ThreadStart(MyThreadUpdate));
+            updateThread = new Thread(new ThreadStart(MyThreadUpdate));
             updateThread.Start();
         }
 
