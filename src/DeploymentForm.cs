@@ -520,10 +520,7 @@ namespace FEZConfig
                         MessageBox.Show("Updating SSL complete.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
-                catch
-                {
-                    MessageBox.Show("No response from device.", "FEZ Config", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
+                catch { }
                 finally
                 {
                     this.Cursor = System.Windows.Forms.Cursors.Default;
